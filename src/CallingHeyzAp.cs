@@ -3,8 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shows a reward-ad button only while an incentivized ad is available. Pressing it registers a
-/// listener that only logs the ad states it is told about. Nothing in this class starts the ad
-/// itself.
+/// listener that only logs the ad states it is told about, then plays the ad.
 /// </summary>
 public class CallingHeyzAp : MonoBehaviour {
 
@@ -53,6 +52,7 @@ public class CallingHeyzAp : MonoBehaviour {
 					}
 				};
 				HZIncentivizedAd.setDisplayListener (myListener);
+				HZIncentivizedAd.show ();
 			}
 		}
 	}

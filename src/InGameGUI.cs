@@ -433,6 +433,7 @@ public class InGameGUI : MonoBehaviour {
 						}
 					};		
 					HZIncentivizedAd.setDisplayListener (incentFlashListener);
+					HZIncentivizedAd.show ();
 
 					//Analytics code
 
@@ -876,6 +877,10 @@ public class InGameGUI : MonoBehaviour {
 
 	public void check_is_heyzap_avail()
 	{
+		if(HZIncentivizedAd.isAvailable())
+		{
+			is_gift = true;
+		}
 	}
 
 

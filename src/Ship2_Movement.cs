@@ -11,6 +11,7 @@ public class Ship2_Movement : MonoBehaviour {
 		// per second.
 		transform.position -= new Vector3(Random.Range(50,300), 0, 0);
 		gameObject.rigidbody.velocity = new Vector3(3.0f, 0, 0);
+		Invoke("Explosion", Random.Range(5,15));
 	}
 	
 	// Update is called once per frame

@@ -10,6 +10,7 @@ public class Ship_Movement : MonoBehaviour {
 		// Shifts back 50 to 299 units on x, then drifts at -3 units per second.
 		transform.position -= new Vector3(Random.Range(50,300), 0, 0);
 		gameObject.rigidbody.velocity = new Vector3(-3.0f, 0, 0);	
+		Invoke("Explosion", Random.Range(7,15));
 	}
 	
 	// Update is called once per frame

@@ -197,7 +197,6 @@ public class main_menu : MonoBehaviour {
 	}
 
 	void Start () {
-		show_Banner();
 		store_script = this.gameObject.GetComponent<store>();
 		//using playerpreferences to store how many levels the player has unlocked
 		if(!PlayerPrefs.HasKey ("levels_unlocked"))
@@ -213,6 +212,7 @@ public class main_menu : MonoBehaviour {
 		{
 			ads_obj = GameObject.FindGameObjectWithTag("ads_obj");
 		}
+		show_Banner();
 		//gogole analytics
 		if(GameObject.FindGameObjectWithTag("ana_obj") != null)
 		{

@@ -122,6 +122,7 @@ public class player_damage_controller : MonoBehaviour
 			
 			show_damage ();
 			StartCoroutine (healed ());
+			StartCoroutine (Cam_Shake ());
 		}
 	}
 

@@ -1,0 +1,41 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>One run of the example program: a fresh prefs file, a fixed seed, typed commands.</summary>
+public class Session
+{
+	public Session(int seed = 1, string prefs = null)
+	{
+		Host.output = null;
+		Game.Start(prefs ?? Path.GetTempFileName(), seed);
+	}
+
+	public string Run(params string[] commands) { return string.Join("\n", commands.Select(Game.Run)); }
+
+	public string Screen() { return Game.Run("screen"); }
+
+	public bool Drawn(string name) { return Host.drawn.Any(d => d.name == name); }
+
+	public string Log() { return string.Join("\n", Host.lines); }
+
+	/// <summary>Picks the level from the menu, plays it from the store and taps through the briefing.</summary>
+	public Session Play(int level)
+	{
+		if (PlayerPrefs.GetInt("levels_unlocked") < level) Restart(() => PlayerPrefs.SetInt("levels_unlocked", level));
+		Run("click play_btn", "click mission_selection_btn[" + (level - 1) / 10 + "]", "click level_btn " + ((level - 1) % 10 + 1), "frames 1", "click play_btn", "frames 2", "click touch_to_start", "frames 2");
+		return this;
+	}
+
+	/// <summary>Starts the program again on the same prefs file, after changing what is saved in it.</summary>
+	public void Restart(System.Action change = null)
+	{
+		change?.Invoke();
+		Host.Load(0);
+		Host.Frames(1);
+	}
+
+	public GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
+}
