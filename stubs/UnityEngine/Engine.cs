@@ -19,6 +19,7 @@ namespace UnityEngine
 		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		internal static bool building;
 		internal static object pending_load;
+		internal static int load_delay;
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 
 		internal static IEnumerable<GameObject> Active() { return objects.Where(g => g.activeInHierarchy).ToList(); }
@@ -180,7 +181,7 @@ namespace UnityEngine
 				else if (d.Key is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
 			}
 			Input.Clear();
-			if (pending_load != null) LoadNow();
+			if (pending_load != null && load_delay-- <= 0) LoadNow();
 		}
 
 		static void Remove(GameObject go)
@@ -230,7 +231,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static void LoadLevel(string name) { Engine.pending_load = name; }
 		public static void LoadLevel(int index) { Engine.pending_load = index; }
-		public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); return new AsyncOperation(); }
+		// An asynchronous load takes effect a frame later.
+		public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); Engine.load_delay = 1; return new AsyncOperation(); }
 		public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
 		public static void Quit() { Debug.Log("[Quit]"); Host.quit = true; }
 	}
