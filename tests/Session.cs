@@ -37,5 +37,24 @@ public class Session
 		Host.Frames(1);
 	}
 
+	/// <summary>The text of the k-th label drawn in that style in the last frame.</summary>
+	public string Label(string style, int k = 0) { return Host.drawn.Where(d => d.kind == "label" && d.name == style).Select(d => d.text).ElementAtOrDefault(k); }
+
+	public InGameGUI Gui { get { return GameObject.FindGameObjectWithTag("ingamegui").GetComponent<InGameGUI>(); } }
+
+	/// <summary>Runs frames, a step at a time, until the condition holds or the frames run out.</summary>
+	public bool Until(System.Func<bool> done, int frames, int step = 10)
+	{
+		for (int i = 0; i < frames && !done(); i += step) Game.Run("frames " + step);
+		return done();
+	}
+
+	/// <summary>Holds the fire button until the level ends.</summary>
+	public void FireUntilEnd()
+	{
+		for (int i = 0; i < 100 && Gui.Mode != 2; i++) Run("hold fire_btn 30");
+		Run("frames 10");
+	}
+
 	public GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
 }
