@@ -24,7 +24,8 @@ public class Session
 	/// <summary>Picks the level from the menu, plays it from the store and taps through the briefing.</summary>
 	public Session Play(int level)
 	{
-		if (PlayerPrefs.GetInt("levels_unlocked") < level) Restart(() => PlayerPrefs.SetInt("levels_unlocked", level));
+		if (Application.loadedLevel != 0 || PlayerPrefs.GetInt("levels_unlocked") < level)
+			Restart(() => PlayerPrefs.SetInt("levels_unlocked", System.Math.Max(level, PlayerPrefs.GetInt("levels_unlocked"))));
 		Run("click play_btn", "click mission_selection_btn[" + (level - 1) / 10 + "]", "click level_btn " + ((level - 1) % 10 + 1), "frames 1", "click play_btn", "frames 2", "click touch_to_start", "frames 2");
 		return this;
 	}
