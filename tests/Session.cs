@@ -13,7 +13,13 @@ public class Session
 		Game.Start(prefs ?? Path.GetTempFileName(), seed);
 	}
 
-	public string Run(params string[] commands) { return string.Join("\n", commands.Select(Game.Run)); }
+	/// <summary>Runs the commands; the game must log no error or exception on the way.</summary>
+	public string Run(params string[] commands)
+	{
+		string output = string.Join("\n", commands.Select(Game.Run));
+		Xunit.Assert.Equal(0, Host.errors);
+		return output;
+	}
 
 	public string Screen() { return Game.Run("screen"); }
 

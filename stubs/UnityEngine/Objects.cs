@@ -136,6 +136,7 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public void SendMessage(string method) { gameObject.SendMessage(method); }
+		public void SendMessage(string method, SendMessageOptions options) { gameObject.SendMessage(method, options); }
 		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { gameObject.SendMessage(method, value, options); }
 		internal virtual void EngineUpdate(float dt) { }
