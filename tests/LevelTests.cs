@@ -50,7 +50,7 @@ public class LevelTests
 		Assert.True(s.Until(() => Named("Humvee1(Clone)") && Named("Heli1(Clone)"), 900));
 		GameObject heli = Named("Heli1(Clone)");
 		Assert.True(s.Until(() => Vector3.Distance(heli.transform.position, new Vector3(0, 1, 95)) < 20, 600));
-		Assert.True(s.Until(() => Named("enemy_rocket(Clone)"), 600));
+		Assert.True(s.Until(() => s.Tagged("enemy_bullet").Any(b => b.transform.position.z > 80), 600));
 		Assert.True(Named("Humvee1(Clone)").transform.position.z < 150);
 	}
 

@@ -229,8 +229,8 @@ namespace UnityEngine
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
 		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static void LoadLevel(string name) { Engine.pending_load = name; }
-		public static void LoadLevel(int index) { Engine.pending_load = index; }
+		public static void LoadLevel(string name) { Engine.pending_load = name; Engine.load_delay = 0; }
+		public static void LoadLevel(int index) { Engine.pending_load = index; Engine.load_delay = 0; }
 		// An asynchronous load takes effect a frame later.
 		public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); Engine.load_delay = 1; return new AsyncOperation(); }
 		public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }

@@ -162,8 +162,6 @@ namespace UnityEngine
 	public class Texture : Object { }
 	public class Texture2D : Texture
 	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { }
 	}
 
 	public class GUITexture : Behaviour

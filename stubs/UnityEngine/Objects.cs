@@ -76,7 +76,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (!c.destroyed && c is T t) return t;
 			return null;
 		}
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 
 		public void SetActive(bool value)
 		{
@@ -85,8 +84,6 @@ namespace UnityEngine
 			if (!before && activeInHierarchy) Engine.Activate(this);
 			else if (before && !activeInHierarchy) Engine.Deactivate(this);
 		}
-		public bool CompareTag(string t) { return tag == t; }
-
 		public static GameObject Find(string name) { return Engine.Active().FirstOrDefault(g => g.name == name); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.Active().FirstOrDefault(g => g.tag == tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Active().Where(g => g.tag == tag).ToArray(); }
@@ -199,7 +196,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return parent_ == null ? this : parent_.root; } }
-		public int childCount { get { return children.Count; } }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 position
@@ -220,7 +216,6 @@ namespace UnityEngine
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void LookAt(Vector3 point) { if (point != position) rotation = Quaternion.LookRotation(point - position); }
-		public void LookAt(Transform target) { LookAt(target.position); }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 	}
 
