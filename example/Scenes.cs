@@ -327,9 +327,9 @@ public static class Scenes
 			play_animation anim = w.model.AddComponent<play_animation>();
 			anim.start_angle = new Vector3(30, 0, 0);
 		}
-		wc.WeaponLists[1].model.AddComponent<Animation>();
-		wc.WeaponLists[1].model.GetComponent<play_animation>().anim = wc.WeaponLists[1].model.GetComponent<Animation>();
-		wc.WeaponLists[1].model.SetActive(false);
+		GameObject launcher = wc.WeaponLists[1].model;
+		launcher.GetComponent<play_animation>().anim = launcher.AddComponent<Animation>();
+		launcher.SetActive(false);
 		igui.rocket_launcher_obj = weapons;
 
 		GameObject ads = Obj("ads", "ads_obj");

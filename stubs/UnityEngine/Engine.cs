@@ -52,8 +52,12 @@ namespace UnityEngine
 		internal static void Wake(Component c)
 		{
 			if (!(c is Behaviour b)) return;
-			if (!b.awoken && b is AudioSource a && a.playOnAwake && a.clip != null) a.Play();
-			if (!b.awoken) { b.awoken = true; Message(b, "Awake"); }
+			if (!b.awoken)
+			{
+				b.awoken = true;
+				if (b is AudioSource a && a.playOnAwake && a.clip != null) a.Play();
+				Message(b, "Awake");
+			}
 			if (b.enabled && b.gameObject.activeInHierarchy) Message(b, "OnEnable");
 		}
 

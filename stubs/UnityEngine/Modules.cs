@@ -53,14 +53,15 @@ namespace UnityEngine
 		{
 			List<Collider> all = Live();
 			var now = all.ToDictionary(c => c, c => c.center_at(c.transform.position));
+			var smallest = all.ToDictionary(c => c, c => Math.Min(c.half.x, Math.Min(c.half.y, c.half.z)));
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
 					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject) continue;
 					Vector3 a0 = a.last ?? now[a], b0 = b.last ?? now[b];
-					float smallest = Math.Max(0.05f, new[] { a.half.x, a.half.y, a.half.z, b.half.x, b.half.y, b.half.z }.Min());
-					int n = Math.Min(40, 1 + (int)(Math.Max((now[a] - a0).magnitude, (now[b] - b0).magnitude) / smallest));
+					float step = Math.Max(0.05f, Math.Min(smallest[a], smallest[b]));
+					int n = Math.Min(40, 1 + (int)(Math.Max((now[a] - a0).magnitude, (now[b] - b0).magnitude) / step));
 					bool hit = false;
 					for (int s = 1; s <= n && !hit; s++)
 						hit = Overlap(Vector3.Lerp(a0, now[a], (float)s / n), a.half, Vector3.Lerp(b0, now[b], (float)s / n), b.half);
