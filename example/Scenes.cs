@@ -280,7 +280,7 @@ public static class Scenes
 		Spots("heli_dest_pos", new Vector3(0, 1, 95));
 		Spots("para_trooper_start", new Vector3(-0.5f, 25, 60));
 		GameObject dest = Obj("dest_pos", "dest_pos");
-		dest.AddComponent<dest_positions>().dest_pos = Points(dest, new Vector3(-0.5f, 0, 40), new Vector3(-0.5f, 0, 44), new Vector3(-0.5f, 0, 48), new Vector3(-0.5f, 0, 52));
+		dest.AddComponent<dest_positions>().dest_pos = Points(dest, new Vector3(-20, 0, 45), new Vector3(-8, 0, 40), new Vector3(8, 0, 42), new Vector3(20, 0, 46));
 
 		GameObject jet = Obj("jet");
 		jet.AddComponent<air_strike_movement>();
@@ -309,7 +309,8 @@ public static class Scenes
 		player_damage_controller pdc = player.AddComponent<player_damage_controller>();
 		pdc.Cam = cam;
 		pdc.damage_shower_texture = flash_tex;
-		player.AddComponent<player_start>().mission_start_transform = Array(16, i => origin.transform);
+		GameObject start = Obj("player_start_pos", null, new Vector3(0, 0, -5));
+		player.AddComponent<player_start>().mission_start_transform = Array(16, i => start.transform);
 
 		GameObject weapons = Obj("weapon_controller", "weapon_controller", new Vector3(0.3f, -0.3f, 1.2f), cam);
 		WeaponController wc = weapons.AddComponent<WeaponController>();

@@ -17,7 +17,7 @@ public class LevelTests
 		Assert.NotNull(GameObject.FindGameObjectWithTag("env"));
 		Assert.NotNull(Named("para_trooper(Clone)"));
 		Assert.NotNull(Named("barel(Clone)"));
-		Assert.Equal(Vector3.zero, GameObject.FindGameObjectWithTag("Player").transform.position);
+		Assert.Equal(new Vector3(0, 0, -5), GameObject.FindGameObjectWithTag("Player").transform.position);
 		float time = Time.time;
 		s.Run("frames 10");
 		Assert.Equal(time, Time.time);
@@ -59,12 +59,12 @@ public class LevelTests
 	{
 		Session s = new Session();
 		s.Restart(() => PlayerPrefs.SetInt("armour_selected", -1));
-		s.Play(8);
+		s.Play(1);
 		Transform cam = GameObject.Find("FPSCamera").transform;
 		Vector3 still = cam.position;
 		Assert.Equal("100", s.Label("customStyles[4]"));
-		Assert.True(s.Until(() => s.Label("customStyles[4]") != "100", 3000, 1));
-		Assert.Equal("96", s.Label("customStyles[4]"));
+		Assert.True(s.Until(() => s.Label("customStyles[4]") != "100", 1200, 1));
+		Assert.Equal("98", s.Label("customStyles[4]"));
 		Assert.True(GameObject.Find("damage_shower").GetComponent<GUITexture>().enabled);
 		Assert.True(s.Until(() => cam.position != still, 10, 1));
 		s.Run("frames 30");
@@ -73,7 +73,7 @@ public class LevelTests
 		s.Run("click pause_btn", "frames 1", "click home_btn", "frames 1");
 		PlayerPrefs.SetInt("shield_1", 1);
 		PlayerPrefs.SetInt("armour_selected", 1);
-		s.Play(8);
+		s.Play(1);
 		Assert.True(s.Drawn("shield_texture"));
 		Assert.Equal("120", s.Label("customStyles[4]", 2));
 		Assert.Equal(0, PlayerPrefs.GetInt("shield_1"));
@@ -81,6 +81,8 @@ public class LevelTests
 	}
 
 	static int Alive(Session s) { return s.Tagged("enemy_soldier").Count(e => e.GetComponent<BoxCollider>().enabled); }
+
+	static bool Standing(GameObject e) { return e.GetComponent<BoxCollider>().enabled && e.transform.position.y < 1 && !e.GetComponent<NavMeshAgent>().hasPath; }
 
 	[Fact]
 	public void L4_barrel_rockets_weapon_switch_bullets_and_crosshair()
@@ -100,7 +102,10 @@ public class LevelTests
 		s.Run("hold fire_btn 3");
 		Assert.Equal("3", s.Label("customStyles[4]", 1));
 		s.Run("frames 30");
-		Assert.True(s.Until(() => Alive(s) >= 2 && s.Drawn("red_crosshair_tex"), 600));
+		GameObject target = null;
+		Assert.True(s.Until(() => (target = s.Tagged("enemy_soldier").Where(Standing).FirstOrDefault(e => s.Tagged("enemy_soldier").Count(o => Standing(o) && Vector3.Distance(o.transform.position, e.transform.position) < 15) >= 2)) != null, 600));
+		s.Aim(target);
+		Assert.True(s.Drawn("red_crosshair_tex"));
 		int alive = Alive(s);
 		s.Run("hold fire_btn 1", "frames 10");
 		Assert.Equal("2", s.Label("customStyles[4]", 1));
@@ -108,7 +113,9 @@ public class LevelTests
 
 		s.Run("hold weapon_btn 1", "frames 30");
 		Assert.True(Named("machine_gun"));
-		Assert.True(s.Until(() => Alive(s) > 0 && s.Drawn("red_crosshair_tex"), 600));
+		Assert.True(s.Until(() => (target = s.Tagged("enemy_soldier").FirstOrDefault(Standing)) != null, 600));
+		s.Aim(target);
+		Assert.True(s.Drawn("red_crosshair_tex"));
 		int killed = GameManager.soldier_killed;
 		s.Run("hold fire_btn 60");
 		Assert.True(GameManager.soldier_killed > killed);

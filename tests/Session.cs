@@ -56,10 +56,28 @@ public class Session
 		return done();
 	}
 
-	/// <summary>Holds the fire button until the level ends.</summary>
+	/// <summary>Drags the view, as a finger would, until it faces the object.</summary>
+	public void Aim(GameObject target)
+	{
+		Transform view = GameObject.Find("FPSCamera").transform;
+		MouseLook look = view.GetComponent<MouseLook>();
+		float Yaw(Vector3 d) { return (float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI); }
+		float yaw = Yaw(target.transform.position - view.position);
+		Run(System.FormattableString.Invariant($"drag {(yaw - look.rotationXtemp) / look.sensitivityX} 0"));
+		for (int i = 0; i < 120 && System.Math.Abs(Yaw(view.forward) - yaw) > 0.3f; i++) Run("drag 0 0");
+	}
+
+	/// <summary>Aims at the nearest enemy on the ground and holds the fire button, until the level ends.</summary>
 	public void FireUntilEnd()
 	{
-		for (int i = 0; i < 100 && Gui.Mode != 2; i++) Run("hold fire_btn 30");
+		Vector3 player = GameObject.FindGameObjectWithTag("Player").transform.position;
+		for (int i = 0; i < 100 && Gui.Mode != 2; i++)
+		{
+			GameObject enemy = Tagged("enemy_soldier").Concat(Tagged("Enemy")).Where(e => e.GetComponent<BoxCollider>().enabled && e.transform.position.y < 2)
+				.OrderBy(e => Vector3.Distance(e.transform.position, player)).FirstOrDefault();
+			if (enemy != null) Aim(enemy);
+			Run("hold fire_btn 30");
+		}
 		Run("frames 10");
 	}
 
