@@ -70,6 +70,9 @@ public static class Game
 				return "";
 			case "prefs":
 				return string.Join("\n", Host.Prefs.Select(kv => kv.Key + " = " + kv.Value));
+			case "kit":
+				Scenes.Kit();
+				return "";
 			case "objects":
 				return string.Join("\n", Host.Objects().Where(o => w.Length < 2 || o.tag == w[1]).Select(Describe));
 			default:
@@ -81,6 +84,6 @@ public static class Game
 	{
 		AudioSource a = o.GetComponent<AudioSource>();
 		string sound = a == null ? "" : " audio " + a.clip?.name + (a.isPlaying ? " playing" : " stopped") + (a.mute ? " muted" : "");
-		return o.name + " [" + o.tag + "] " + o.transform.position + sound;
+		return o.name + " [" + o.tag + "] " + o.transform.position + " facing " + o.transform.forward + sound;
 	}
 }

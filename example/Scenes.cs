@@ -351,6 +351,24 @@ public static class Scenes
 		Obj("radar", null, new Vector3(30, 5, 120)).AddComponent<rotate>();
 	}
 
+	/// <summary>The kit no scene of the game holds, placed as another scene's setup would: a tank the
+	/// axes drive, a turret that turns to the crate and fires shells at it, and the crate.</summary>
+	public static void Kit()
+	{
+		Obj("tank", null, new Vector3(-10, 0, 0)).AddComponent<TankMover>();
+		GameObject shell = Projectile("shell", "Bullet", 0.3f);
+		shell.AddComponent<player_bullet_mover>();
+		shell.AddComponent<Damage>().Damage = 25;
+		GameObject turret = Obj("turret", null, new Vector3(10, 0, 0));
+		turret.AddComponent<WeaponController>().WeaponLists = new[] { new WeaponController.Weapon { model = Obj("barrel", null, new Vector3(0, 0.5f, 1), turret), projectile = Prefab(shell), fire_rate = 0.5f } };
+		turret.AddComponent<AILook>().TargetTag = new[] { "crate" };
+		GameObject crate = Obj("crate", "crate", new Vector3(16, 0, 0));
+		Box(crate, Vector3.one, new Vector3(0, 0.5f, 0));
+		DamageManager manager = crate.AddComponent<DamageManager>();
+		manager.HitSound = new[] { new AudioClip { name = "crash" } };
+		manager.Effect = Prefab(Obj("debris"));
+	}
+
 	static void Spots(string tag, params Vector3[] points)
 	{
 		GameObject go = Obj(tag, tag);

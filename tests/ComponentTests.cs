@@ -4,31 +4,21 @@ using Xunit;
 
 /// <summary>
 /// The components made for other scenes (K1 to K5) and the ads helpers (A1, A2). Those no scene
-/// of the example holds are put on objects here, as another scene would hold them.
+/// of the game holds are placed by the example's kit command.
 /// </summary>
 public class ComponentTests
 {
-	static GameObject Projectile(int damage)
-	{
-		GameObject shot = new GameObject("shell") { tag = "Bullet" };
-		shot.AddComponent<BoxCollider>().isTrigger = true;
-		shot.AddComponent<Damage>().Damage = damage;
-		return Host.MakePrefab(shot);
-	}
+	static GameObject Named(string name) { return Host.Objects().FirstOrDefault(o => o.name == name); }
 
 	[Fact]
 	public void K1_tank_mover_drives_with_the_axes()
 	{
-		new Session();
-		GameObject tank = new GameObject("tank");
-		tank.AddComponent<TankMover>();
-		Game.Run("axis Vertical 1");
-		Game.Run("frames 30");
-		Assert.Equal(20, tank.transform.position.z, 0);
-		Game.Run("axis Vertical 0");
-		Game.Run("axis Horizontal 1");
-		Game.Run("frames 15");
-		Assert.Equal(50, tank.transform.eulerAngles.y, 0);
+		Session s = new Session();
+		s.Run("kit", "axis Vertical 1", "frames 30");
+		Transform tank = Named("tank").transform;
+		Assert.Equal(20, tank.position.z, 0);
+		s.Run("axis Vertical 0", "axis Horizontal 1", "frames 15");
+		Assert.Equal(50, tank.eulerAngles.y, 0);
 	}
 
 	[Fact]
@@ -46,41 +36,28 @@ public class ComponentTests
 	[Fact]
 	public void K3_ai_look_turns_to_the_nearest_target_and_fires_when_facing_it()
 	{
-		new Session();
-		GameObject target = new GameObject("target") { tag = "Enemy" };
-		target.transform.position = new Vector3(20, 0, 0);
-		new GameObject("far") { tag = "Enemy" }.transform.position = new Vector3(-60, 0, 0);
-		GameObject turret = new GameObject("turret");
-		GameObject barrel = new GameObject("barrel");
-		barrel.transform.parent = turret.transform;
-		WeaponController weapon = turret.AddComponent<WeaponController>();
-		weapon.WeaponLists = new[] { new WeaponController.Weapon { model = barrel, projectile = Projectile(10), fire_rate = 0.5f } };
-		turret.AddComponent<AILook>();
-		Game.Run("frames 5");
+		Session s = new Session();
+		s.Run("kit");
+		Transform turret = Named("turret").transform;
+		Object.Instantiate(Named("crate"), new Vector3(-60, 0, 0), Quaternion.identity);
+		s.Run("frames 5");
 		Assert.DoesNotContain(Host.Objects(), o => o.name == "shell(Clone)");
-		Game.Run("frames 60");
-		Assert.True(Vector3.Dot(turret.transform.forward, Vector3.right) > 0.9f);
-		Assert.Contains(Host.Objects(), o => o.name == "shell(Clone)");
+		s.Run("frames 30");
+		Assert.True(Vector3.Dot(turret.forward, Vector3.right) > 0.9f);
+		Assert.Contains("[sound] crash", s.Log());
 	}
 
 	[Fact]
 	public void K4_damage_manager_takes_hits_with_a_sound_and_dies_with_its_effect()
 	{
 		Session s = new Session();
-		GameObject crate = new GameObject("crate");
-		crate.AddComponent<BoxCollider>();
-		DamageManager manager = crate.AddComponent<DamageManager>();
-		manager.HitSound = new[] { new AudioClip { name = "crash" } };
-		manager.Effect = Host.MakePrefab(new GameObject("debris"));
-		GameObject shell = Projectile(60);
-		Object.Instantiate(shell, Vector3.zero, Quaternion.identity);
-		s.Run("frames 1");
-		Assert.Equal(40, manager.HP);
+		s.Run("kit");
+		DamageManager crate = Named("crate").GetComponent<DamageManager>();
+		Assert.True(s.Until(() => crate.HP < 100, 60, 1));
+		Assert.Equal(75, crate.HP);
 		Assert.Contains("[sound] crash", s.Log());
-		Object.Instantiate(shell, Vector3.zero, Quaternion.identity);
-		s.Run("frames 1");
-		Assert.False(crate);
-		Assert.NotNull(GameObject.Find("debris(Clone)"));
+		Assert.True(s.Until(() => !crate, 300));
+		Assert.Equal(new Vector3(16, 0, 0), Named("debris(Clone)").transform.position);
 	}
 
 	[Fact]
