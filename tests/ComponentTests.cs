@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 /// <summary>
 /// The components made for other scenes (K1 to K5) and the ads helpers (A1, A2). Those no scene
@@ -8,8 +9,6 @@ using Xunit;
 /// </summary>
 public class ComponentTests
 {
-	static GameObject Named(string name) { return Host.Objects().FirstOrDefault(o => o.name == name); }
-
 	[Fact]
 	public void K1_tank_mover_drives_with_the_axes()
 	{

@@ -1,12 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 /// <summary>The jobs of the level scene (L1 to L12 of shared/jobs.md).</summary>
 public class LevelTests
 {
-	static GameObject Named(string name) { return Host.Objects().FirstOrDefault(o => o.name == name); }
-
 	[Fact]
 	public void L1_briefing_places_the_level_and_holds_time_until_a_tap()
 	{

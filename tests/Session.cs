@@ -81,5 +81,8 @@ public class Session
 		Run("frames 10");
 	}
 
+	/// <summary>The first active object of that name.</summary>
+	public static GameObject Named(string name) { return Host.Objects().FirstOrDefault(o => o.name == name); }
+
 	public GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
 }
