@@ -15,7 +15,7 @@ public class DamageManager : MonoBehaviour {
 	
 	public void ApplyDamage(int damage)
 	{
-		if(HP < 0) 
+		if(HP <= 0) 
 			return;
 		
 		if(HitSound.Length > 0) 

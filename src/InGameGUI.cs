@@ -49,6 +49,7 @@ public class InGameGUI : MonoBehaviour {
 	public bool can_fire = false;
 	//for analytics
 	private bool flag_once = false;
+	private bool end_logged = false;
 	private GoogleAnalyticsV3 ana_script;
 
 	//skin
@@ -271,6 +272,10 @@ public class InGameGUI : MonoBehaviour {
 				
 				Mode = 1;
 				UnityAdsHelper.ShowAd ("");
+
+				if (ana_script != null) {
+					ana_script.LogScreen ("GamePause");
+				}
 			}
 			
 			GUI.DrawTexture(ingame_trayR, ingame_tray);
@@ -345,11 +350,6 @@ public class InGameGUI : MonoBehaviour {
 				show_ads();
 				
 				Application.LoadLevel("main_menu");
-			}
-			
-			// This runs on every repaint while paused, not once per pause.
-			if (ana_script != null) {
-				ana_script.LogScreen ("GamePause");
 			}
 
 			break;
@@ -552,7 +552,8 @@ public class InGameGUI : MonoBehaviour {
 					Application.LoadLevel(Application.loadedLevel);
 				}
 
-				if (ana_script != null) {
+				if (ana_script != null && !end_logged) {
+					end_logged = true;
 					ana_script.LogEvent(new EventHitBuilder().SetEventCategory("Level : " + GameManager.level_no).SetEventAction("LevelClear"));
 				}
 			}
@@ -583,7 +584,8 @@ public class InGameGUI : MonoBehaviour {
 					Application.LoadLevel(Application.loadedLevel);
 				}
 
-				if (ana_script != null) {
+				if (ana_script != null && !end_logged) {
+					end_logged = true;
 					ana_script.LogEvent(new EventHitBuilder().SetEventCategory("Level : " + GameManager.level_no).SetEventAction("GameFailed"));
 				}
 

@@ -80,7 +80,10 @@ public class boat_mover : MonoBehaviour
 		else
 		{
 		 // Once stopped, the weapon is re-aimed at the player every frame.
-		 weapon.transform.LookAt(Player.transform.position);	
+		 if(weapon != null)
+		 {
+		  weapon.transform.LookAt(Player.transform.position);	
+		 }
 		}
  }
 

@@ -32,6 +32,7 @@ public class enemy_bullet_mover : MonoBehaviour
 					gameObject.SendMessage("Active");
 				}
 				Invoke("DestroyBullet", 5);
+				target = Vector3.zero;
 			}
 			else
 			{

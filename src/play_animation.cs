@@ -36,11 +36,14 @@ public class play_animation : MonoBehaviour {
 	void Update () {
 		if(play_anim){
 			if(anim == null){
-				float dis = Vector3.Distance(transform.localEulerAngles, target_euler_angle);
+				// The angles read back from 0 to 360, so each is taken within 180 of the target's.
+				Vector3 angles = transform.localEulerAngles;
+				angles = target_euler_angle + new Vector3(Mathf.DeltaAngle(target_euler_angle.x, angles.x), Mathf.DeltaAngle(target_euler_angle.y, angles.y), Mathf.DeltaAngle(target_euler_angle.z, angles.z));
+				float dis = Vector3.Distance(angles, target_euler_angle);
 				
 				// Moves at 100 degrees per second and snaps once within 5, so it always stops.
-				if(transform.localEulerAngles != target_euler_angle && dis > 5){
-					transform.localEulerAngles = Vector3.MoveTowards(transform.localEulerAngles, target_euler_angle, 100 * Time.deltaTime);
+				if(angles != target_euler_angle && dis > 5){
+					transform.localEulerAngles = Vector3.MoveTowards(angles, target_euler_angle, 100 * Time.deltaTime);
 				}
 				else{
 					transform.localEulerAngles = target_euler_angle;

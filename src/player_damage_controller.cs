@@ -23,6 +23,8 @@ public class player_damage_controller : MonoBehaviour
 
 	private float healed_time;
 
+	private IEnumerator healed_routine;
+
 	public GUITexture damage_shower_texture;
 
 	void Start ()
@@ -92,7 +94,7 @@ public class player_damage_controller : MonoBehaviour
 
 		// Hits of 12 or more reopen the window, so they land even during it.
 		if (current_damage >= 12) {
-			StopCoroutine (healed ());
+			StopCoroutine (healed_routine);
 			can_damage = true;
 			if (damage_shower_texture != null) {
 				damage_shower_texture.enabled = false;
@@ -121,7 +123,8 @@ public class player_damage_controller : MonoBehaviour
 			}
 			
 			show_damage ();
-			StartCoroutine (healed ());
+			healed_routine = healed ();
+			StartCoroutine (healed_routine);
 			StartCoroutine (Cam_Shake ());
 		}
 	}
@@ -147,7 +150,10 @@ public class player_damage_controller : MonoBehaviour
 
 	public void use_medic_kit ()
 	{
-		overall_damage = 0;
+		// A total below zero is armour left, with health already full; it stays.
+		if (overall_damage > 0) {
+			overall_damage = 0;
+		}
 		show_damage ();
 	}
 

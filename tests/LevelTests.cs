@@ -51,6 +51,14 @@ public class LevelTests
 		Assert.True(s.Until(() => Vector3.Distance(heli.transform.position, new Vector3(0, 1, 95)) < 20, 600));
 		Assert.True(s.Until(() => s.Tagged("enemy_bullet").Any(b => b.transform.position.z > 80), 600));
 		Assert.True(Named("Humvee1(Clone)").transform.position.z < 150);
+
+		s.Play(10);
+		GameObject boat = Object.Instantiate(GameObject.Find("enemy_spawner").GetComponent<enemy_spawner>().humvee_prefab, new Vector3(0.5f, 0, 100), Quaternion.identity) as GameObject;
+		boat.GetComponent<boat_mover>().weapon = null;
+		s.Run("frames 90");
+		Vector3 stopped = boat.transform.position;
+		s.Run("frames 10");
+		Assert.Equal(stopped, boat.transform.position);
 	}
 
 	[Fact]
@@ -87,6 +95,7 @@ public class LevelTests
 	public void L4_barrel_rockets_weapon_switch_bullets_and_crosshair()
 	{
 		Session s = new Session().Play(3);
+		Named("machine_gun").GetComponent<play_animation>().target_euler_angle = new Vector3(-10, 0, 0);
 		s.Run("frames 200");
 		int near = s.Tagged("enemy_soldier").Count(e => (e.transform.position - new Vector3(-0.5f, 0, 36)).magnitude <= 10);
 		Assert.True(near > 0);
@@ -151,6 +160,13 @@ public class LevelTests
 		Assert.Equal(0, PlayerPrefs.GetInt("medic_pack_count"));
 		s.Run("click medic_pack_btn", "frames 1");
 		Assert.True(s.Drawn("store_bg"));
+
+		PlayerPrefs.SetInt("armour_selected", 1);
+		PlayerPrefs.SetInt("medic_pack_count", 1);
+		s.Play(8);
+		GameObject.FindGameObjectWithTag("Player").SendMessage("make_damage", 30f);
+		s.Run("click medic_pack_btn", "frames 1");
+		Assert.Equal("90", s.Label("customStyles[4]", 2));
 	}
 
 	[Fact]
@@ -167,6 +183,7 @@ public class LevelTests
 		s.Run("frames 1", "click pause_btn", "frames 1", "click restart_btn", "frames 1");
 		Assert.True(s.Drawn("statement_bg"));
 		Assert.Equal(shown + 1, s.Log().Split('\n').Count(l => l == "[google ads] interstitial shown"));
+		Assert.Contains("[analytics] (screen GamePause) x2", s.Log());
 		s.Run("tap 640 400", "click pause_btn", "frames 1", "click home_btn", "frames 1");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(1, Time.timeScale);
@@ -185,6 +202,7 @@ public class LevelTests
 		Assert.Equal(kills * 10, PlayerPrefs.GetInt("total_coins"));
 		Assert.Equal(2, PlayerPrefs.GetInt("levels_unlocked"));
 		s.Run("click next_btn", "frames 1");
+		Assert.DoesNotContain("LevelClear value=0) x", s.Log());
 		Assert.Equal(2, GameManager.level_no);
 		Assert.Equal(" 2", s.Label("customStyles[1]"));
 
@@ -218,6 +236,7 @@ public class LevelTests
 		Assert.True(s.Drawn("game_lost_bg"));
 		s.Run("click restart_btn", "frames 1");
 		Assert.True(s.Drawn("statement_bg"));
+		Assert.DoesNotContain("GameFailed value=0) x", s.Log());
 		s.Run("tap 640 400");
 		GameObject.FindGameObjectWithTag("Player").SendMessage("make_damage", 100f);
 		s.Run("frames 10", "click close_btn", "frames 1", "click home_btn", "frames 1");

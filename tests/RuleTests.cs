@@ -94,6 +94,12 @@ public class RuleTests
 		player.SendMessage("make_damage", 3f);
 		s.Run("frames 1");
 		Assert.Equal("82", s.Label("customStyles[4]"));
+		s.Run("frames 15");
+		player.SendMessage("make_damage", 12f);
+		s.Run("frames 15");
+		player.SendMessage("make_damage", 3f);
+		s.Run("frames 1");
+		Assert.Equal("70", s.Label("customStyles[4]"));
 	}
 
 	[Fact]
