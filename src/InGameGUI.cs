@@ -359,7 +359,7 @@ public class InGameGUI : MonoBehaviour {
 			// early, so only one is shown at a time.
 			if(is_gift)
 			{
-				GUI.DrawTexture(new Rect (0f,0f,1280f,800f), game_end_trans_bg);
+				GUI.DrawTexture(new Rect (0f,0f,native_width,native_height), game_end_trans_bg);
 
 				GUI.DrawTexture(gift_bgR, gift_bg);
 				GUI.Label(gift_bgR, "To Get 25 free Coins! Watch This Video", skin.customStyles[16]);
@@ -453,7 +453,7 @@ public class InGameGUI : MonoBehaviour {
 
 			if(cong_screen)
 			{
-				GUI.DrawTexture(new Rect (0f,0f,1280f,800f), transparent_black);
+				GUI.DrawTexture(new Rect (0f,0f,native_width,native_height), transparent_black);
 				GUI.DrawTexture(congradulation_bgR, congradulation_bg);
 
 				if(GUI.Button(back_btnR, "", back_btn))
@@ -475,7 +475,7 @@ public class InGameGUI : MonoBehaviour {
 
 			if(is_show_reward)
 			{
-				GUI.DrawTexture(new Rect (0f,0f,1280f,800f), game_end_trans_bg);
+				GUI.DrawTexture(new Rect (0f,0f,native_width,native_height), game_end_trans_bg);
 				GUI.DrawTexture(rewards_bgR, rewards_bg[reward_selected]);
 
 				// Reward 1 is the coin milestone, and its screen offers a store button instead of
@@ -505,7 +505,7 @@ public class InGameGUI : MonoBehaviour {
 				return;
 			}
 
-			GUI.DrawTexture(new Rect (0f,0f,1280f,800f), game_end_trans_bg);
+			GUI.DrawTexture(new Rect (0f,0f,native_width,native_height), game_end_trans_bg);
 			
 			if(game_status==true)
 			{

@@ -311,7 +311,7 @@ public class main_menu : MonoBehaviour {
 				// drawn one after another, so two true flags draw both in one frame.
 				if(!is_level_selection && !is_quit_dia && !is_mission_selection &&  !is_store_prompt && !is_setting)
 				{
-					GUI.DrawTexture(new Rect(0,0,1280,800),bg);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),bg);
                        GUI.DrawTexture(down_barR,down_bar);
                       
 						
@@ -360,7 +360,7 @@ public class main_menu : MonoBehaviour {
 				}
 				if(is_setting)
 				{
-					GUI.DrawTexture(new Rect(0,0,1280,800),bg);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),bg);
 					GUI.DrawTexture(settings_bgR,settings_bg);
 					if(GUI.Button(soundR,"",sound_btn))
 					{
@@ -447,7 +447,7 @@ public class main_menu : MonoBehaviour {
 				}
 				if(is_mission_selection)
 				{
-					GUI.DrawTexture(new Rect(0,0,1280,800),mission_selection_bg);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),mission_selection_bg);
 					GUI.DrawTexture(header_texture_levelR,header_texture_level);
 					GUI.DrawTexture(down_texture_levelR,down_texture_level);
 
@@ -488,7 +488,7 @@ public class main_menu : MonoBehaviour {
 				}
 				if(is_level_selection)
 				{
-					GUI.DrawTexture(new Rect(0,0,1280,800),level_selection_bg);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),level_selection_bg);
 					GUI.DrawTexture(header_texture_levelR,header_texture_level);
 					GUI.DrawTexture(down_texture_levelR,down_texture_level);
 					// j is the global level number of the first button. Mission 2 covers levels 21
@@ -529,7 +529,7 @@ public class main_menu : MonoBehaviour {
 				
 				if(is_shield_selection )
 				{
-					GUI.DrawTexture(new Rect(0,0,1280,800),bg);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),bg);
 
 					// shield_btnR and shield_btn must each hold max_type_of_shields entries.
 					for(int i= 0; i<shield_count_array.Length; i++)
@@ -575,7 +575,7 @@ public class main_menu : MonoBehaviour {
 
 				if(is_store_prompt)
 				{
-					GUI.DrawTexture(new Rect(0,0,1280,800),bg);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),bg);
 					GUI.DrawTexture(store_prompt_bgR,store_propmt_bg);
 
 					if(GUI.Button(yes_btnR,"",yes_btn))
