@@ -43,13 +43,10 @@ public class MouseLook : MonoBehaviour {
 	void Start ()
 	{
 		
-		int level_no = GameManager.level_no;
 		flag_ignore_limit =false;
 		
 		noisedeltaX =0f;
 		noisedeltaY =0f;
-		
-		int level_temp = (level_no-1) / 3;
 		
 			// Overrides inspector values: the view eases toward yaw and pitch 0, and sensitivity
 			// is fixed here.
@@ -65,7 +62,6 @@ public class MouseLook : MonoBehaviour {
 			sensitivityX = 0.5f;
 			sensitivityY = 0.4f;
 		
-		GameObject cm = GameObject.Find("FPSCamera");
 		// Start throws unless an object tagged "ingamegui" has an InGameGUI.
 		gui_script = GameObject.FindGameObjectWithTag("ingamegui").GetComponent<InGameGUI>();
 	}
@@ -81,9 +77,7 @@ public class MouseLook : MonoBehaviour {
 			transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(new Vector3(rotationY,rotationX,0)), 20 * Time.deltaTime);
 
 			//condition for checking initial transition to get rid of it.
-			float part_1 = rotationX - rotationXtemp;
-			part_1 = Mathf.Abs(part_1);
-			if(part_1 <=5)
+			if(Mathf.Abs(rotationX - rotationXtemp) <=5)
 				flag_ignore_limit =true;
 			
 		}else{
@@ -107,8 +101,8 @@ public class MouseLook : MonoBehaviour {
 						// wobble.
 						noisedeltaX += (Mathf.Cos(Time.time) * Random.Range(-10,10)/5 * noiseX - noisedeltaX)/100*Time.timeScale;
 						noisedeltaY += (Mathf.Sin(Time.time) * Random.Range(-10,10)/5 * noiseY - noisedeltaY)/100*Time.timeScale;
-						rotationXtemp += touch.deltaPosition.x * sensitivityX*1+noisedeltaX;
-						rotationYtemp += touch.deltaPosition.y * sensitivityY*1+noisedeltaY;
+						rotationXtemp += touch.deltaPosition.x * sensitivityX+noisedeltaX;
+						rotationYtemp += touch.deltaPosition.y * sensitivityY+noisedeltaY;
 						
 						rotationX +=(rotationXtemp - rotationX)/3*Time.timeScale;
 						rotationY +=(rotationYtemp - rotationY)/3*Time.timeScale;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Soldier or paratrooper that reaches a destination, fires bursts at the player, pauses, and
@@ -35,7 +34,6 @@ public class enemy_controller : MonoBehaviour {
   public int my_pos_id = -1;
   public bool should_not_move;
   InGameGUI gui_script;
-  private static Dictionary<string, int> dk;
 
   // Use this for initialization
   void Start () 
@@ -166,8 +164,7 @@ public class enemy_controller : MonoBehaviour {
   {
    player_pos = player.transform.position;
    transform.LookAt(player_pos);
-   Vector3 v  = new Vector3(bullet_fire_pos.position.x, bullet_fire_pos.position.y, bullet_fire_pos.position.z);
-   GameObject go = Instantiate(bullet_prefab, v,Quaternion.identity) as GameObject;
+   GameObject go = Instantiate(bullet_prefab, bullet_fire_pos.position,Quaternion.identity) as GameObject;
    audio.Play();
    enemy_bullet_mover bm = go.GetComponent<enemy_bullet_mover>();
    // Most shots are aimed 12 to 19 units to the side and 6 to 11 above the player. Every fifth

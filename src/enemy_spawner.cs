@@ -94,8 +94,7 @@ public class enemy_spawner : MonoBehaviour
 		{
 			Debug.Log("enemy spawner::: issue in finding ingamegui script");
 		}
-		int ac=PlayerPrefs.GetInt("saved_missiles", 0);
-		max_rockets=ac+max_rockets;
+		max_rockets+=PlayerPrefs.GetInt("saved_missiles", 0);
 	}
 	
 	
@@ -250,7 +249,7 @@ public class enemy_spawner : MonoBehaviour
 			{
 					if (Check_HN < number_of_helis[level_no])
 					{
-						Invoke("Let_Heli_Go", (float)Random.Range(5, 8));
+						Invoke("Let_Heli_Go", Random.Range(5, 8));
 					}
 				Heli_Inst_Check = false;
 			}
@@ -258,7 +257,7 @@ public class enemy_spawner : MonoBehaviour
 			{
 					if (Check_BN < number_of_humvees[level_no])
 					{
-						Invoke("Let_Boat_Go", (float)Random.Range(2, 4));
+						Invoke("Let_Boat_Go", Random.Range(2, 4));
 					}
 				Boats_Inst_Check = false;
 			}
@@ -270,7 +269,7 @@ public class enemy_spawner : MonoBehaviour
                 {
                         if (Check_BN < number_of_humvees[level_no])
                         {
-                            Invoke("Let_Boat_Go", (float)Random.Range(1, 3));
+                            Invoke("Let_Boat_Go", Random.Range(1, 3));
                         }
                     Boats_Inst_Check = false;
                 }
@@ -278,7 +277,7 @@ public class enemy_spawner : MonoBehaviour
                 {
                         if (Check_HN < number_of_helis[level_no])
                         {
-                            Invoke("Let_Heli_Go", (float)Random.Range(4, 6));
+                            Invoke("Let_Heli_Go", Random.Range(4, 6));
                         }
                     Heli_Inst_Check = false;
                 }
@@ -335,7 +334,7 @@ public class enemy_spawner : MonoBehaviour
     {
         if (heli_prefab != null)
         {
-            GameObject temp = (GameObject)Instantiate(heli_prefab, heli_start_pos.trasn[ran_heli_start_pos].position, Quaternion.identity) as GameObject;
+            GameObject temp = (GameObject)Instantiate(heli_prefab, heli_start_pos.trasn[ran_heli_start_pos].position, Quaternion.identity);
             temp.SendMessage("my_spawn_id", ran_heli_start_pos);
             ran_heli_start_pos++;
             if (ran_heli_start_pos >= max_heli_start_pos)

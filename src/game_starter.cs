@@ -49,7 +49,6 @@ public class game_starter : MonoBehaviour
 		// With play_it_is set, the level number is neither read nor clamped, and level_no stays 0.
 		if(play_it_is)
 		{		
-			GameManager game_script=Camera.main.GetComponent<GameManager>();
 			return;
 		}
 		level_no=GameManager.level_no;

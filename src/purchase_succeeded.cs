@@ -42,31 +42,27 @@ public class purchase_succeeded : MonoBehaviour {
 
 	public void coins1PurchaseSuccessCb()
 	{
-		int v = store.deals_prices[0];
-		set_coins_value(v);
+		set_coins_value(store.deals_prices[0]);
 	}
 	
 	public void coins2PurchaseSuccessCb()
 	{
-		int v = store.deals_prices[1];
-		set_coins_value(v);
+		set_coins_value(store.deals_prices[1]);
 	}
 	
 	public void coins3PurchaseSuccessCb()
 	{
-		int v = store.deals_prices[2];
-		set_coins_value(v);
+		set_coins_value(store.deals_prices[2]);
 	}
 	
 	public void coins4PurchaseSuccessCb()
 	{
-		int v = store.deals_prices[3];
-		set_coins_value(v);
+		set_coins_value(store.deals_prices[3]);
 	}
 
 	public void set_coins_value(int value)
 	{
-		int coins = (int)PlayerPrefs.GetInt("total_coins");
+		int coins = PlayerPrefs.GetInt("total_coins");
 		
 		coins += value;
 		
