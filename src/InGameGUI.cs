@@ -674,10 +674,9 @@ public class InGameGUI : MonoBehaviour {
 					PlayerPrefs.SetInt("shield_1", 0);
 					PlayerPrefs.SetInt("armour_selected", 0);
 
-					//Missle
-					int missle_coun = PlayerPrefs.GetInt("air_strike_count");
-					missle_coun++;
-					PlayerPrefs.SetInt("air_strike_count", missle_coun);
+					int air_strikes = PlayerPrefs.GetInt("air_strike_count");
+					air_strikes++;
+					PlayerPrefs.SetInt("air_strike_count", air_strikes);
 
 					store_script.get_count_of_items();
 

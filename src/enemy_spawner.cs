@@ -35,8 +35,8 @@ public class enemy_spawner : MonoBehaviour
 	int max_humvee_start_pos;
 	int humvee_rand_pos;
     public int BoatNum;
-    private int BN; 
-    private int Check_BN;
+    private int boats_built; 
+    private int boats_released;
 	int humvee_generated=0;
 	public int[] number_of_helis;
 	class_of_trans heli_start_pos;
@@ -44,8 +44,8 @@ public class enemy_spawner : MonoBehaviour
 	int ran_heli_start_pos;
 	int heli_generated=0;
     private int HeliNum;
-    private int HN;
-    private int Check_HN;
+    private int helis_built;
+    private int helis_released;
     GameObject[] Boats = new GameObject[10];
     GameObject[] Heli = new GameObject[10];
 	public GameObject heli_prefab;
@@ -247,7 +247,7 @@ public class enemy_spawner : MonoBehaviour
 			current_wave++;
 			if (Heli_Inst_Check == true)
 			{
-					if (Check_HN < number_of_helis[level_no])
+					if (helis_released < number_of_helis[level_no])
 					{
 						Invoke("Let_Heli_Go", Random.Range(5, 8));
 					}
@@ -255,7 +255,7 @@ public class enemy_spawner : MonoBehaviour
 			}
 			if (Boats_Inst_Check == true)
 			{
-					if (Check_BN < number_of_humvees[level_no])
+					if (boats_released < number_of_humvees[level_no])
 					{
 						Invoke("Let_Boat_Go", Random.Range(2, 4));
 					}
@@ -267,7 +267,7 @@ public class enemy_spawner : MonoBehaviour
                 GameManager.waves_completed = true;
                 if (Boats_Inst_Check == true)
                 {
-                        if (Check_BN < number_of_humvees[level_no])
+                        if (boats_released < number_of_humvees[level_no])
                         {
                             Invoke("Let_Boat_Go", Random.Range(1, 3));
                         }
@@ -275,7 +275,7 @@ public class enemy_spawner : MonoBehaviour
                 }
                 if (Heli_Inst_Check == true)
                 {
-                        if (Check_HN < number_of_helis[level_no])
+                        if (helis_released < number_of_helis[level_no])
                         {
                             Invoke("Let_Heli_Go", Random.Range(4, 6));
                         }
@@ -320,10 +320,10 @@ public class enemy_spawner : MonoBehaviour
             {
                 humvee_rand_pos = 0;
             }
-            // BN must stay below 10, the size of Boats.
-            Boats[BN] = temp;
-            Boats[BN].SetActive(false);
-            BN++;
+            // boats_built must stay below 10, the size of Boats.
+            Boats[boats_built] = temp;
+            Boats[boats_built].SetActive(false);
+            boats_built++;
         }
     }
 
@@ -341,9 +341,9 @@ public class enemy_spawner : MonoBehaviour
             {
                 ran_heli_start_pos = 0;
             }
-            Heli[HN] = temp;
-            Heli[HN].SetActive(false);
-            HN++;
+            Heli[helis_built] = temp;
+            Heli[helis_built].SetActive(false);
+            helis_built++;
         }
     }
     /// <summary>
@@ -377,15 +377,15 @@ public class enemy_spawner : MonoBehaviour
     /// </summary>
     public void Let_Heli_Go()
     {
-        Heli[Check_HN].SetActive(true);
-        Check_HN++;
+        Heli[helis_released].SetActive(true);
+        helis_released++;
         Heli_Inst_Check = true;
     }
 
     public void Let_Boat_Go()
     {
-        Boats[Check_BN].SetActive(true);
-        Check_BN++;
+        Boats[boats_released].SetActive(true);
+        boats_released++;
         Boats_Inst_Check = true;
     }
 	
