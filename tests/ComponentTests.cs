@@ -4,13 +4,13 @@ using Xunit;
 using static Session;
 
 /// <summary>
-/// The components made for other scenes (K1 to K5) and the ads helpers (A1, A2). Those no scene
+/// The components made for other scenes and the ads helpers. Those no scene
 /// of the game holds are placed by the example's kit command.
 /// </summary>
 public class ComponentTests
 {
 	[Fact]
-	public void K1_tank_mover_drives_with_the_axes()
+	public void Tank_mover_drives_with_the_axes()
 	{
 		Session s = new Session();
 		s.Run("kit", "axis Vertical 1", "frames 30");
@@ -21,7 +21,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void K2_tank_hud_cycles_the_weapon_with_the_scroll_wheel()
+	public void Tank_hud_cycles_the_weapon_with_the_scroll_wheel()
 	{
 		Session s = new Session().Play(1);
 		WeaponController weapons = GameObject.FindGameObjectWithTag("weapon_controller").GetComponent<WeaponController>();
@@ -33,7 +33,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void K3_ai_look_turns_to_the_nearest_target_and_fires_when_facing_it()
+	public void Ai_look_turns_to_the_nearest_target_and_fires_when_facing_it()
 	{
 		Session s = new Session();
 		s.Run("kit");
@@ -47,7 +47,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void K4_damage_manager_takes_hits_with_a_sound_and_dies_with_its_effect()
+	public void Damage_manager_takes_hits_with_a_sound_and_dies_with_its_effect()
 	{
 		Session s = new Session();
 		s.Run("kit");
@@ -60,7 +60,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void K5_mouse_look_turns_the_view_by_drags_outside_the_buttons()
+	public void Mouse_look_turns_the_view_by_drags_outside_the_buttons()
 	{
 		Session s = new Session().Play(1);
 		Transform view = GameObject.Find("FPSCamera").transform;
@@ -73,14 +73,14 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void A1_unity_ads_are_initialised_on_start()
+	public void Unity_ads_are_initialised_on_start()
 	{
 		Session s = new Session();
 		Assert.Contains("[unity ads] initialized", s.Log());
 	}
 
 	[Fact]
-	public void A2_reward_ad_button_shows_while_a_video_is_available_and_plays_it()
+	public void Reward_ad_button_shows_while_a_video_is_available_and_plays_it()
 	{
 		Session s = new Session().Play(1);
 		s.Run("click pause_btn", "frames 1", "click home_btn", "frames 1");

@@ -3,11 +3,11 @@ using UnityEngine;
 using Xunit;
 using static Session;
 
-/// <summary>The jobs of the level scene (L1 to L12 of shared/jobs.md).</summary>
+/// <summary>The jobs of the level scene.</summary>
 public class LevelTests
 {
 	[Fact]
-	public void L1_briefing_places_the_level_and_holds_time_until_a_tap()
+	public void Briefing_places_the_level_and_holds_time_until_a_tap()
 	{
 		Session s = new Session();
 		s.Run("click play_btn", "click mission_selection_btn[0]", "click level_btn", "frames 1", "click play_btn", "frames 3");
@@ -38,7 +38,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L2_soldiers_come_in_waves_vehicles_and_helis_are_released_and_fire()
+	public void Soldiers_come_in_waves_vehicles_and_helis_are_released_and_fire()
 	{
 		Session s = new Session().Play(3);
 		GameObject para = Named("para_trooper(Clone)");
@@ -62,7 +62,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L3_hits_cost_health_flash_shake_the_camera_and_armour_is_used_up()
+	public void Hits_cost_health_flash_shake_the_camera_and_armour_is_used_up()
 	{
 		Session s = new Session();
 		s.Restart(() => PlayerPrefs.SetInt("armour_selected", -1));
@@ -92,7 +92,7 @@ public class LevelTests
 	static bool Standing(GameObject e) { return e.GetComponent<BoxCollider>().enabled && e.transform.position.y < 1 && !e.GetComponent<NavMeshAgent>().hasPath; }
 
 	[Fact]
-	public void L4_barrel_rockets_weapon_switch_bullets_and_crosshair()
+	public void Barrel_rockets_weapon_switch_bullets_and_crosshair()
 	{
 		Session s = new Session().Play(3);
 		Named("machine_gun").GetComponent<play_animation>().target_euler_angle = new Vector3(-10, 0, 0);
@@ -130,7 +130,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L5_air_strike_kills_every_soldier_or_opens_the_store_when_none_are_left()
+	public void Air_strike_kills_every_soldier_or_opens_the_store_when_none_are_left()
 	{
 		Session s = new Session().Play(1);
 		s.Run("frames 150");
@@ -147,7 +147,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L6_medic_pack_heals_to_full_or_opens_the_store_when_none_are_left()
+	public void Medic_pack_heals_to_full_or_opens_the_store_when_none_are_left()
 	{
 		Session s = new Session();
 		s.Restart(() => PlayerPrefs.SetInt("armour_selected", -1));
@@ -170,7 +170,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L7_pause_freezes_and_resume_restart_and_home_work()
+	public void Pause_freezes_and_resume_restart_and_home_work()
 	{
 		Session s = new Session().Play(1);
 		s.Run("click pause_btn", "frames 1");
@@ -190,7 +190,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L8_win_shows_kills_and_coins_saves_them_unlocks_the_next_level_and_gives_milestones_once()
+	public void Win_shows_kills_and_coins_saves_them_unlocks_the_next_level_and_gives_milestones_once()
 	{
 		Session s = new Session().Play(1);
 		s.FireUntilEnd();
@@ -219,7 +219,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L9_loss_at_100_damage_shows_a_store_tip_restart_and_home()
+	public void Loss_at_100_damage_shows_a_store_tip_restart_and_home()
 	{
 		Session s = new Session();
 		s.Restart(() => PlayerPrefs.SetInt("armour_selected", -1));
@@ -244,7 +244,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L10_gift_video_gives_25_coins_once_and_logs_the_count()
+	public void Gift_video_gives_25_coins_once_and_logs_the_count()
 	{
 		Session s = new Session().Play(1);
 		s.FireUntilEnd();
@@ -261,7 +261,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L11_in_game_store_buys_into_the_tray_and_its_play_restarts_the_level()
+	public void In_game_store_buys_into_the_tray_and_its_play_restarts_the_level()
 	{
 		Session s = new Session();
 		s.Restart(() => { PlayerPrefs.SetInt("air_strike_count", 0); PlayerPrefs.SetInt("total_coins", 1000); });
@@ -279,7 +279,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L12_scenery_moves_ships_drop_bombs_effects_go_and_music_plays()
+	public void Scenery_moves_ships_drop_bombs_effects_go_and_music_plays()
 	{
 		Session s = new Session().Play(1);
 		Vector3 ship = Named("ship").transform.position, hover = Named("hovering_heli").transform.position;

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs of the menu scene (M1 to M7 of shared/jobs.md).</summary>
+/// <summary>The jobs of the menu scene.</summary>
 public class MenuTests
 {
 	static int Count(Session s, string text) { return Regex.Matches(s.Log(), Regex.Escape(text)).Count; }
@@ -11,7 +11,7 @@ public class MenuTests
 	static GuiItem Item(string name) { return Host.drawn.First(d => d.name == name); }
 
 	[Fact]
-	public void M1_main_page_unlocks_level_1_asks_for_the_banner_and_starts_analytics_once()
+	public void Main_page_unlocks_level_1_asks_for_the_banner_and_starts_analytics_once()
 	{
 		Session s = new Session();
 		foreach (string name in new[] { "bg", "title", "play_btn", "settings_btn", "rate_us_btn", "share_btn", "more_games_btn", "privatePolicy_btn", "close_btn" })
@@ -29,7 +29,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_missions_open_by_unlocked_levels_and_list_their_ten_levels()
+	public void Missions_open_by_unlocked_levels_and_list_their_ten_levels()
 	{
 		Session s = new Session();
 		s.Run("click play_btn");
@@ -53,7 +53,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_a_chosen_level_opens_the_store_whose_play_loads_that_level()
+	public void A_chosen_level_opens_the_store_whose_play_loads_that_level()
 	{
 		Session s = new Session();
 		s.Run("click play_btn", "click mission_selection_btn[0]", "click level_btn", "frames 1");
@@ -71,7 +71,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_sound_and_music_settings_toggle_are_saved_and_hold_after_a_restart()
+	public void Sound_and_music_settings_toggle_are_saved_and_hold_after_a_restart()
 	{
 		Session s = new Session();
 		s.Run("click settings_btn");
@@ -102,7 +102,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_links_share_and_the_quit_dialog()
+	public void Links_share_and_the_quit_dialog()
 	{
 		Session s = new Session();
 		s.Run("click rate_us_btn", "click more_games_btn", "click privatePolicy_btn", "click share_btn");
@@ -122,7 +122,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_escape_closes_the_innermost_page_then_toggles_the_quit_dialog()
+	public void Escape_closes_the_innermost_page_then_toggles_the_quit_dialog()
 	{
 		Session s = new Session();
 		s.Run("click play_btn", "key Escape", "frames 1");
@@ -138,7 +138,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_store_buys_for_coins_refuses_when_short_and_deals_go_to_billing_unpaid()
+	public void Store_buys_for_coins_refuses_when_short_and_deals_go_to_billing_unpaid()
 	{
 		Session s = new Session();
 		s.Restart(() => PlayerPrefs.SetInt("total_coins", 500));
