@@ -48,7 +48,7 @@ public class InGameGUI : MonoBehaviour {
 	[HideInInspector]
 	public bool can_fire = false;
 	//for analytics
-	private bool flag_once = false;
+	private bool reward_given = false;
 	private bool end_logged = false;
 	private GoogleAnalyticsV3 ana_script;
 
@@ -373,15 +373,15 @@ public class InGameGUI : MonoBehaviour {
 						{
 							Debug.Log ("HeyzapAds show");
 						}
-						// Both the hide state and the complete state grant the 25 coins. flag_once
+						// Both the hide state and the complete state grant the 25 coins. reward_given
 						// lets whichever arrives first pay out, and only once per scene load.
 						if (adState.Equals ("hide")) 
 						{
 							Debug.Log (" HeyzapAds hide");
 							//give reward now
-							if(!flag_once)
+							if(!reward_given)
 							{
-								flag_once = true;
+								reward_given = true;
 
 								int tot_coins = PlayerPrefs.GetInt("total_coins");
 								tot_coins+=25;
@@ -414,9 +414,9 @@ public class InGameGUI : MonoBehaviour {
 							Debug.Log ("HeyzapAds incentivized_result_complete");
 
 							//give reward now
-							if(!flag_once)
+							if(!reward_given)
 							{
-								flag_once = true;
+								reward_given = true;
 
 								int tot_coins = PlayerPrefs.GetInt("total_coins");
 								tot_coins+=25;

@@ -16,7 +16,7 @@ public class heli_controller : MonoBehaviour
 
 	public GameObject weapon;
 	public GameObject air_strike_explosion;
-		Transform temp_target;
+		Transform destination;
 
 	/************************************************************************************************/
 	
@@ -39,7 +39,7 @@ public class heli_controller : MonoBehaviour
 		{
 			dest_pos_id=my_pos_id;
 		}
-		temp_target=dest_pos.trasn[dest_pos_id];
+		destination=dest_pos.trasn[dest_pos_id];
 		flying=true;
 		total_health=100;
 
@@ -56,7 +56,7 @@ public class heli_controller : MonoBehaviour
 	{
 		if(flying==true)
 		{
-			Quaternion _q=Quaternion.LookRotation(temp_target.position-transform.position);
+			Quaternion _q=Quaternion.LookRotation(destination.position-transform.position);
 			transform.rotation=Quaternion.Slerp(transform.rotation, _q, 0.05f);
 			// Moves 10 units/s along its own forward axis while turning 5% toward the target each
 			// frame.
@@ -89,7 +89,7 @@ public class heli_controller : MonoBehaviour
 		// stops within 20 units.
 		if(counter>=7)
 		{
-			float mag=Vector3.Distance(transform.position, temp_target.position);
+			float mag=Vector3.Distance(transform.position, destination.position);
 			if(mag<20f)
 			{
 				flying=false;
